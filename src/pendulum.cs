@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class pendulum : MonoBehaviour
+{
+    public float minAngle = 30f;
+    public float maxAngle = -160f;
+
+    public float yAngle, zAngle;
+
+    public float WaitTime = 3f; float RotationTime = 1f;
+
+
+    void Update()
+    {
+
+        // RotationTime is used directly as the interpolation factor and LerpAngle clamps it to 1,
+        // so with WaitTime 3 the swing completes in one second and then holds for two.
+        float TimeFraction = Mathf.LerpAngle(minAngle, maxAngle, RotationTime);
+        transform.eulerAngles = new Vector3(TimeFraction, yAngle, zAngle);
+        RotationTime += Time.deltaTime;
+
+        // Swapping the end angles and resetting the clock reverses the swing, producing a
+        // back-and-forth motion.
+        if (RotationTime > WaitTime)
+        {
+            float temp = maxAngle;
+            maxAngle = minAngle;
+            minAngle = temp;
+            RotationTime = 0;
+        }
+    }
+}
