@@ -37,6 +37,13 @@ public class Player : MonoBehaviour
             ph.UpdatePoint();
 
         }
+        else if (other.CompareTag("GoldBrick"))
+        {
+            // Disabling the brick's collider stops the same brick from counting twice.
+            other.GetComponent<BoxCollider>().enabled = false;
+            other.gameObject.SetActive(false);
+            ((PlayUIManager)FindObjectOfType(typeof(PlayUIManager))).UpdateGoldBrick(1);
+        }
     }
 
 }
