@@ -17,18 +17,17 @@ public class RCC_Settings
     public MobileController mobileController;
 }
 
-/// <summary>The driving camera: each change steps to the next mode, counted in cameraSwitchCount.</summary>
+/// <summary>The driving camera: each change steps to the next mode; the mode follows cameraSwitchCount.</summary>
 public class RCC_Camera : UnityEngine.MonoBehaviour
 {
     public enum CameraMode { Chase, Driver, Top }
 
-    public CameraMode cameraMode;
-
     public int cameraSwitchCount;
+
+    public CameraMode cameraMode => (CameraMode)(cameraSwitchCount % 3);
 
     public void ChangeCamera()
     {
         cameraSwitchCount++;
-        cameraMode = (CameraMode)(cameraSwitchCount % 3);
     }
 }

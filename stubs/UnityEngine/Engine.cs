@@ -1,6 +1,7 @@
 // Stand-in for the rest of the Unity engine that the game's scripts call: PlayerPrefs (kept in a
 // file in the working folder), Application, Debug, audio, colliders, Rigidbody, Material and the
-// Inspector attributes. Nothing is played or drawn: a clip "plays" for its length of real time.
+// Inspector attributes. Nothing is played or drawn: a clip "plays" for its length of real time and
+// prints its name as it starts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,7 +71,15 @@ namespace UnityEngine
 
         public bool isPlaying => clip != null && Time.realtime < endsAt - 1e-6;
 
-        public void Play() => endsAt = Time.realtime + (clip != null ? clip.length : 0);
+        /// <summary>Starts the clip and prints its name, unless the listener is paused.</summary>
+        public void Play()
+        {
+            endsAt = Time.realtime + (clip != null ? clip.length : 0);
+            if (clip != null && !AudioListener.pause)
+            {
+                Console.WriteLine("[sound] " + clip.name);
+            }
+        }
 
         public void Stop() => endsAt = 0;
     }
