@@ -13,8 +13,9 @@ public partial class MoveContainer : MonoBehaviour
     public float  TimeToWait = 5f;
 
     /// <summary>
-    /// Loops forever: move out to pointB, optionally rotate there and back, then move home. The
-    /// start position is captured once, so each return lands exactly where the object began.
+    /// Loops forever, a frame at least per round: move out to pointB, optionally rotate there and
+    /// back, then move home. The start position is captured once, so each return lands exactly
+    /// where the object began.
     /// </summary>
     IEnumerator Start()
     {
@@ -36,6 +37,7 @@ public partial class MoveContainer : MonoBehaviour
                 {
                     yield return StartCoroutine(MoveObject(transform, pointB, startPos, time));
                 }
+                yield return null;
             }
         }
  

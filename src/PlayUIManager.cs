@@ -224,7 +224,7 @@ public class PlayUIManager : MonoBehaviour
             SecondsText.text = (LevelTime % 60).ToString("00");
             MinsText.text = ((LevelTime / 60) % 60).ToString("00");
             // The ticking sound starts once, with ten seconds left, and is stopped when time runs
-            // out or the level is completed.
+            // out or the level is completed or failed.
             if (LevelTime == 10)
             {
                 TicTocSfx.Play();
@@ -299,9 +299,9 @@ public class PlayUIManager : MonoBehaviour
 
     public void OnChallengeComplete()
     {
-        // Whichever of complete or fail comes first wins; the other checks the opposite panel and
-        // does nothing.
-        if (!ChallengeFailPanel.activeInHierarchy)
+        // Whichever of complete or fail comes first wins; the other checks the opposite panel, and
+        // the loading panel that both show before theirs, and does nothing.
+        if (!ChallengeFailPanel.activeInHierarchy && !LoadingPanel.activeInHierarchy)
         {
             if (TicTocSfx.isPlaying)
             {
@@ -420,8 +420,9 @@ public class PlayUIManager : MonoBehaviour
 
     public void OnChallengeFailed()
     {
-        if (!ChallengeCompletePanel.activeInHierarchy){
+        if (!ChallengeCompletePanel.activeInHierarchy && !LoadingPanel.activeInHierarchy){
             StopCoroutine("Timer");
+            TicTocSfx.Stop();
             GameOverSfx.Play();
             // On levels 8 and 16, failing without vehicle 3 selected shows a vehicle hint.
             if (GameManager.Level == 8 || GameManager.Level == 16)

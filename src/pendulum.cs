@@ -13,9 +13,10 @@ public class pendulum : MonoBehaviour
     void Update()
     {
 
-        // RotationTime is used directly as the interpolation factor and LerpAngle clamps it to 1,
-        // so with WaitTime 3 the swing completes in one second and then holds for two.
-        float TimeFraction = Mathf.LerpAngle(minAngle, maxAngle, RotationTime);
+        // RotationTime is used directly as the interpolation factor and Lerp clamps it to 1,
+        // so with WaitTime 3 the swing completes in one second and then holds for two. Lerp
+        // swings through every angle between the limits, even when they span over 180 degrees.
+        float TimeFraction = Mathf.Lerp(minAngle, maxAngle, RotationTime);
         transform.eulerAngles = new Vector3(TimeFraction, yAngle, zAngle);
         RotationTime += Time.deltaTime;
 

@@ -93,10 +93,21 @@ public class PiecesTests : GameTest
         // The rotator circles the pivot at 5 m, 30 degrees a second.
         Assert.Equal(5, new System.Numerics.Vector2(rotator.position.x, rotator.position.z).Length(), 3);
         Assert.NotEqual(new Vector3(5, 0, 0), rotator.position);
-        Assert.NotEqual(Quaternion.identity, Session.Find("Pendulum").transform.rotation);
+        Transform pendulum = Session.Find("Pendulum").transform;
+        Assert.NotEqual(Quaternion.identity, pendulum.rotation);
         Rigidbody[] shots = Object.FindObjectsOfType(typeof(Rigidbody)).Cast<Rigidbody>().Where(r => r.name == "CannonBallPrefab" && r.transform.parent == null).ToArray();
         Assert.InRange(shots.Length, 5, 6);
         Assert.All(shots, shot => Assert.Equal(new Vector3(0, 0, 10), shot.velocity));
+        // The pendulum swings from 30 to -160 degrees through 0, not the other way over the top.
+        for (int i = 0; i < 60; i++)
+        {
+            Run("wait 0.05");
+            Vector3 arm = pendulum.TransformDirection(new Vector3(0, 0, 1));
+            Assert.InRange(System.Math.Atan2(-arm.y, arm.z) * 180 / System.Math.PI, -160.01, 30.01);
+        }
+        // A container set neither to move nor to rotate leaves the game running.
+        new GameObject("Still").AddComponent<MoveContainer>().IsMove = false;
+        Assert.True(System.Threading.Tasks.Task.Run(() => Run("wait 1")).Wait(10000));
     }
 
     [Fact]

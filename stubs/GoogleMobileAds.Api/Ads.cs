@@ -79,6 +79,8 @@ namespace GoogleMobileAds.Api
 
         public bool IsLoaded() => loaded;
 
+        public void Destroy() => loaded = false;
+
         /// <summary>An interstitial is shown once; it has to be loaded again after.</summary>
         public void Show()
         {

@@ -86,16 +86,8 @@ namespace UnityEngine
     {
         public static float Clamp01(float value) => value < 0 ? 0 : value > 1 ? 1 : value;
 
-        /// <summary>Lerps the shortest way round, with t clamped to [0, 1].</summary>
-        public static float LerpAngle(float a, float b, float t)
-        {
-            float delta = ((b - a) % 360 + 360) % 360;
-            if (delta > 180)
-            {
-                delta -= 360;
-            }
-            return a + delta * Clamp01(t);
-        }
+        /// <summary>From a to b, with t clamped to [0, 1].</summary>
+        public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     }
 
     public static class Random
