@@ -19,7 +19,7 @@ public class ActiveVehicles : MonoBehaviour
 	public GameObject [] V10;
 	public GameObject [] V11;
 	public GameObject [] V12;
-	int oo;
+	int CurrentBackground;
 
 	/// <summary>
 	/// Runs in Awake so the vehicle and background are set before any Start reads them.
@@ -29,10 +29,10 @@ public class ActiveVehicles : MonoBehaviour
 		// A missing "CurrentV" key reads as 0, which matches no branch, so nothing is switched on
 		// or off.
 		ShowingVehicle (PlayerPrefs.GetInt ("CurrentV"));
-		// Random.Range with ints excludes the upper bound, so oo is a valid index; an empty Levels
-		// array throws here.
-		oo = Random.Range (0, Levels.Length);
-		Levels [oo].SetActive (true);
+		// Random.Range with ints excludes the upper bound, so CurrentBackground is a valid index; an
+		// empty Levels array throws here.
+		CurrentBackground = Random.Range (0, Levels.Length);
+		Levels [CurrentBackground].SetActive (true);
 	}
 
 	/// <summary>
@@ -247,9 +247,9 @@ public class ActiveVehicles : MonoBehaviour
 	/// </summary>
 	public void Fading()
 	{
-		Levels [oo].SetActive (false);
-		// oo is reassigned inside the index so the next call hides the background that was just
-		// shown.
-		Levels [oo = Random.Range (0, Levels.Length)].SetActive (true);
+		Levels [CurrentBackground].SetActive (false);
+		// CurrentBackground is reassigned inside the index so the next call hides the background that
+		// was just shown.
+		Levels [CurrentBackground = Random.Range (0, Levels.Length)].SetActive (true);
 	}
 }

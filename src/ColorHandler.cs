@@ -182,88 +182,88 @@ public class ColorHandler : MonoBehaviour
 	{
 		if (vehicle == 1) 
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
 			// Saved before applying, so Start and SetColorText read back the same index later.
-			PlayerPrefs.SetInt("V1Color",a);
-			V1MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			PlayerPrefs.SetInt("V1Color",colorindex);
+			V1MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 2) 
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V2Color",a);
-			V2MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V2Color",colorindex);
+			V2MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 3)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V3Color",a);
-			V3MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V3Color",colorindex);
+			V3MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 4)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V4Color",a);
-			V4MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V4Color",colorindex);
+			V4MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 5)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V5Color",a);
-			V5MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V5Color",colorindex);
+			V5MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 6)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V6Color",a);
-			V6MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V6Color",colorindex);
+			V6MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 7)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V7Color",a);
-			V7MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V7Color",colorindex);
+			V7MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 8)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V8Color",a);
-			V8MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V8Color",colorindex);
+			V8MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 9)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V9Color",a);
-			V9MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V9Color",colorindex);
+			V9MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 10)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V10Color",a);
-			V10MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V10Color",colorindex);
+			V10MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 11)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V11Color",a);
-			V11MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V11Color",colorindex);
+			V11MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 		else if (vehicle == 12)
 		{
-			int a=UnityEngine.Random.Range(0,VehicleColors.Length);
-			PlayerPrefs.SetInt("V12Color",a);
-			V12MainColor.color=VehicleColors[a];
-			ColorText.color=VehicleColors[a];
+			int colorindex=UnityEngine.Random.Range(0,VehicleColors.Length);
+			PlayerPrefs.SetInt("V12Color",colorindex);
+			V12MainColor.color=VehicleColors[colorindex];
+			ColorText.color=VehicleColors[colorindex];
 		}
 	}
 	

@@ -350,13 +350,13 @@ public class MainUIManager : MonoBehaviour
         SoundManager.Instance.PlaySfx("Btn");
     }
 
-    public void LeftRight(int vehicle) // When vehicle selection vehicle left right selection button clicked.
+    public void LeftRight(int step) // When vehicle selection vehicle left right selection button clicked.
     {
         SoundManager.Instance.PlaySfx("Btn");
         // The argument is added to the current index, so the buttons are expected to pass -1 or
         // +1. The arrows are hidden at 1 and 12, which keeps the index between those ends as long
         // as only single steps are passed.
-        VehicleShowing = VehicleShowing + vehicle;
+        VehicleShowing = VehicleShowing + step;
         // Vehicle 1 has no unlock check and is always selectable. Only the left arrow is hidden
         // here, because moving left from 2 means the right arrow was already visible.
         if (VehicleShowing == 1)
@@ -690,13 +690,13 @@ public class MainUIManager : MonoBehaviour
         }
     }
 
-    public void DrivingMode(int upordown)
+    public void DrivingMode(int mode)
     {
         SoundManager.Instance.PlaySfx("Btn");
         // The argument is taken as the mode number itself, from 1 to 4, not as a step. These
         // numbers match those used in Awake, and the saved strings must match the ones Awake
         // reads.
-        CurrentMode = upordown;
+        CurrentMode = mode;
         if (CurrentMode == 1)
         {
             RCC_Settings.Instance.behaviorType = RCC_Settings.BehaviorType.Custom;
@@ -932,9 +932,9 @@ public class MainUIManager : MonoBehaviour
     /// The gold label is refreshed from the saved total, so the purchase code must update TotalGold
     /// before starting this. After 3 seconds the gold panel is closed too.
     /// </summary>
-    public IEnumerator GoldPurchaseOrNotCo(string textt)
+    public IEnumerator GoldPurchaseOrNotCo(string message)
     {
-        GoldPurchaseOrNotText.text = textt;
+        GoldPurchaseOrNotText.text = message;
         GoldPurchaseOrNotPanel.SetActive(true);
         TotalGoldBricksText.text = PlayerPrefs.GetInt("TotalGold").ToString("D2");
         yield return new WaitForSecondsRealtime(3f);
