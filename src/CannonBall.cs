@@ -8,7 +8,7 @@ public class CannonBall : MonoBehaviour
 	public GameObject Ball;
 	public Transform point;
 	public float speed =10.0f;
-	float Delay = 1.0f;
+	float NextFireTime = 1.0f;
 	float rate = 2.0f;
 
 	void Start ()
@@ -18,11 +18,11 @@ public class CannonBall : MonoBehaviour
 
 	void Update ()
 	{
-		if(Time.time > Delay)
+		if(Time.time > NextFireTime)
 		{
 			// Schedules the next shot relative to now, so with rate 2 shots follow at about 1, 3,
 			// 5 seconds.
-			Delay = Time.time + rate;
+			NextFireTime = Time.time + rate;
 
 			Debug.Log ("Fire");
 			

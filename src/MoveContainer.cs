@@ -66,7 +66,7 @@ public partial class MoveContainer : MonoBehaviour
     /// true turns toward the f angles, false turns from the f angles back to the i angles, each
     /// over time seconds.
     /// </summary>
-    IEnumerator RotateContainer(bool a)
+    IEnumerator RotateContainer(bool towardFinal)
     {
         if (IsRotateWait)
         {
@@ -78,7 +78,7 @@ public partial class MoveContainer : MonoBehaviour
         while (i < 1.0f)
         {
             i += Time.deltaTime * rate;
-            if (a)
+            if (towardFinal)
             {
                 // Lerping from the current rotation with a rising t eases in and reaches the
                 // target once i hits 1.

@@ -25,9 +25,9 @@ public class Player : MonoBehaviour
 
             ((RCC_Camera)FindObjectOfType(typeof(RCC_Camera))).enabled = false;
 
-            PlayUIManager empref = (PlayUIManager)FindObjectOfType(typeof(PlayUIManager));
-            empref.PlayPanel.SetActive(false);
-            empref.OnChallengeFailed();
+            PlayUIManager playuimanager = (PlayUIManager)FindObjectOfType(typeof(PlayUIManager));
+            playuimanager.PlayPanel.SetActive(false);
+            playuimanager.OnChallengeFailed();
         }
         else if (other.CompareTag("Point"))
         {

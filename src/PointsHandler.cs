@@ -32,9 +32,9 @@ public class PointsHandler : MonoBehaviour
         {
             Time.timeScale = 0.1f;
             Points[currentpoint - 1].SetActive(false);
-            PlayUIManager pref = (PlayUIManager)FindObjectOfType(typeof(PlayUIManager));
-            pref.PlayPanel.SetActive(false);
-            pref.OnChallengeComplete();
+            PlayUIManager playuimanager = (PlayUIManager)FindObjectOfType(typeof(PlayUIManager));
+            playuimanager.PlayPanel.SetActive(false);
+            playuimanager.OnChallengeComplete();
         }
     }
 }

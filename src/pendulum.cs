@@ -16,8 +16,8 @@ public class pendulum : MonoBehaviour
         // RotationTime is used directly as the interpolation factor and Lerp clamps it to 1,
         // so with WaitTime 3 the swing completes in one second and then holds for two. Lerp
         // swings through every angle between the limits, even when they span over 180 degrees.
-        float TimeFraction = Mathf.Lerp(minAngle, maxAngle, RotationTime);
-        transform.eulerAngles = new Vector3(TimeFraction, yAngle, zAngle);
+        float angle = Mathf.Lerp(minAngle, maxAngle, RotationTime);
+        transform.eulerAngles = new Vector3(angle, yAngle, zAngle);
         RotationTime += Time.deltaTime;
 
         // Swapping the end angles and resetting the clock reverses the swing, producing a
